@@ -72,10 +72,11 @@ public class MenuTests
 	[Fact]
 	public void InstructionsHoldABlurredFrozenFreeLookUntilRoger()
 	{
-		string output = Start(ToInstructions + "key Space\nmouse 100 500\nmouse 700 300\nclick");
+		string output = Start(ToInstructions + "mouse 100 500\nmouse 700 300\nkey Space\nclick");
 		Assert.Contains("play chair_stand", output);
 		Assert.True(Run.Get<BlurEffect>("Main Camera").enabled);
 		Assert.Equal(Quaternion.identity, View.rotation);
+		Assert.Equal(60, UnityEngine.Camera.main.fieldOfView);
 		Assert.DoesNotContain("FS_Play", output);
 
 		output = More("mouse 400 100\nclick");
