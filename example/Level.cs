@@ -169,7 +169,6 @@ public static class Level
 			button.readyColor = colors[0];
 			button.rechargeColor = colors[1];
 			button.brokenColor = colors[2];
-			button.WorldRocketLauncher = launcher.stageRocketLauncher.gameObject;
 			button.rocketLauncher = launcher;
 			launcher.launchRocketButton = button;
 		}
