@@ -96,7 +96,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			foreach (GameObject o in Host.Scene.Where(o => (layerMask & (1 << o.layer)) != 0).ToList())
+			foreach (GameObject o in Host.Scene.Where(o => (layerMask & (1 << o.layer)) != 0))
 				foreach (Collider c in o.components.OfType<Collider>())
 				{
 					float? hit = c.Hit(ray, distance);

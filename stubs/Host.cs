@@ -82,10 +82,10 @@ namespace UnityEngine
 			for (Invocation due; (due = invokes.Where(i => i.due <= time + 1e-9).OrderBy(i => i.due).FirstOrDefault()) != null; )
 			{
 				invokes.Remove(due);
-				if (due.owner) Call(due.owner, due.name);
+				Call(due.owner, due.name);
 			}
 			foreach (Coroutine c in coroutines.Where(c => c.frame < frame).ToList())
-				if (coroutines.Contains(c) && (!c.owner || !Step(c))) coroutines.Remove(c);
+				if (coroutines.Contains(c) && !Step(c)) coroutines.Remove(c);
 			Each("LateUpdate");
 			Each("OnGUI");
 			foreach (Object o in destroying.ToList()) DestroyNow(o);

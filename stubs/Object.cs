@@ -85,7 +85,7 @@ namespace UnityEngine
 			component.gameObject = this;
 			components.Add(component);
 			if (component is MonoBehaviour behaviour) Host.behaviours.Add(behaviour);
-			if (!Host.loading && activeInHierarchy) Host.Wake(component);
+			if (activeInHierarchy) Host.Wake(component);
 			return component;
 		}
 
@@ -102,7 +102,7 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
-			foreach (Transform t in transform.Hierarchy().Where(t => t.gameObject.activeInHierarchy || t == transform))
+			foreach (Transform t in transform.ActiveHierarchy())
 				foreach (MonoBehaviour behaviour in t.gameObject.components.OfType<MonoBehaviour>().ToList())
 					received |= Host.Call(behaviour, methodName);
 			if (!received && options == SendMessageOptions.RequireReceiver)
@@ -112,12 +112,12 @@ namespace UnityEngine
 		/// <summary>Only the scene's active objects.</summary>
 		public static GameObject Find(string name)
 		{
-			return Host.objects.FirstOrDefault(o => o && o.name == name && o.activeInHierarchy);
+			return Host.Scene.FirstOrDefault(o => o.name == name);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
-			return Host.objects.Where(o => o && o.tag == tag && o.activeInHierarchy).ToArray();
+			return Host.Scene.Where(o => o.tag == tag).ToArray();
 		}
 	}
 
@@ -139,8 +139,7 @@ namespace UnityEngine
 		/// <summary>The object's and its active descendants' components.</summary>
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
-			return transform.Hierarchy().Where(t => t == transform || t.gameObject.activeInHierarchy)
-				.SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
+			return transform.ActiveHierarchy().SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
 		}
 
 		/// <summary>Called once, when the object is first active.</summary>
@@ -271,6 +270,9 @@ namespace UnityEngine
 			_parent = parent;
 			parent.children.Add(this);
 		}
+
+		/// <summary>This transform and its active descendants.</summary>
+		internal IEnumerable<Transform> ActiveHierarchy() { return Hierarchy().Where(t => t == this || t.gameObject.activeInHierarchy); }
 
 		/// <summary>This transform and all below it, depth first.</summary>
 		internal IEnumerable<Transform> Hierarchy()
