@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: it does the host's part. It registers and loads the level, then runs frames on the
-/// commands of shared/PROJECT.md, one a line.
+/// commands of the README's section "The start", one a line.
 /// </summary>
 public static class Commands
 {
