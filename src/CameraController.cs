@@ -200,7 +200,7 @@ public class CameraController : MonoBehaviour {
    			
 	        }
     	}
-    	else
+    	else if (!_isFreeLook)
     	{
     		// Space from the game view (or after a finished cinematic) enters free look.
     		if (Input.GetKeyDown(_toggleFreeLook)) {

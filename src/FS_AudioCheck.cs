@@ -46,9 +46,9 @@ public class FS_AudioCheck : FiniteState
 					img_reticule.SetActive (true);
 					img_reticule.transform.position = btn_listen.transform.position + Vector3.back;
 
-					// GetMouseButton is true on every held frame, but the state changes on the
-					// first frame, so a held button fires only once.
-					if (Input.GetMouseButton (0))
+					// GetMouseButtonDown is true only on the frame the button goes down, so a
+					// held button fires only once.
+					if (Input.GetMouseButtonDown (0))
 					{
 						GameSoundManager.Instance.Play(GameSoundType.button_menu);
 						ZoeManager.Instance.Play ( ZoeType.pa_test_complete );

@@ -135,6 +135,8 @@ public class GameRocket : MonoBehaviour
 
 	private void Explode()
 	{
+		// No longer an enemy, so another explosion in this frame neither hits nor scores it again.
+		tag = "Untagged";
 		Instantiate(GameExplosionObject, transform.position, GameExplosionObject.transform.rotation);
 
 		if (_stageRocket)

@@ -14,7 +14,6 @@ public class GameSoundManager : MonoBehaviour
 	
 	public bool HasPlayed ( GameSoundType soundType )
 	{
-		// Guards the index, although hasPlayed is never allocated in this class.
 		if ((int) soundType < hasPlayed.Length)
 		{
 			return hasPlayed [(int)soundType];
@@ -39,6 +38,7 @@ public class GameSoundManager : MonoBehaviour
 		if (audioClip != null)
 		{
 			audio.volume = 1.00f;
+			hasPlayed [(int)soundType] = true;
 
 			// Names containing "atari" reuse one source at half volume, so a new atari sound cuts
 			// off the previous one.
@@ -50,12 +50,12 @@ public class GameSoundManager : MonoBehaviour
 			}
 			else if (soundType.Equals(GameSoundType.glass_shatter))
 			{
-				// The glass shatter object is never destroyed in this code, so each shatter leaves
-				// one object in the scene.
+				// The glass shatter object is destroyed when its clip ends.
 				GameObject shatter = new GameObject( "shatterSound" );
 				AudioSource shatterSound = shatter.AddComponent<AudioSource> ();
 				shatterSound.audio.clip = audioClip;
 				shatterSound.audio.Play ();
+				Destroy ( shatter, audioClip.length );
 			}
 			else
 			{
@@ -80,6 +80,7 @@ public class GameSoundManager : MonoBehaviour
 	private void Awake ()
 	{
 		Instance = this;
+		hasPlayed = new bool[System.Enum.GetValues(typeof(GameSoundType)).Length];
 
 		atariSoundObject = new GameObject("Atari Sounds");
 		atariSounds = atariSoundObject.AddComponent<AudioSource> ();

@@ -75,6 +75,7 @@ public class ScreenFader : MonoBehaviour
 		{
 			renderer.material.color = new Color(1, 1, 1, 1);
 			IsFading = false;
+			enabled = false; // stop a fade-in that is still running
 		}
 		else
 		{

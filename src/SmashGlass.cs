@@ -42,9 +42,9 @@ public class SmashGlass : MonoBehaviour {
 
 	void Awake() {
 		Instance = this;
-		// The result includes this object's own transform, so deactivating the list hides this
-		// object too.
-		shards = this.GetComponentsInChildren<Transform>();
+		// The result includes this object's own transform, which is left out so that only the
+		// shards are hidden and thrown.
+		shards = System.Array.FindAll(this.GetComponentsInChildren<Transform>(), shard => shard != transform);
 		foreach (Transform shard in shards) {
 			shard.gameObject.SetActive(false);
 		}

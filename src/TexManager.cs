@@ -12,7 +12,6 @@ public class TexManager : MonoBehaviour
 	private bool[] hasPlayed;
 
 	public bool HasPlayed(TexType soundType) {
-		// Enum values past the clip array count as never played.
 		if ((int)soundType < hasPlayed.Length) {
 			return hasPlayed [(int)soundType];
 		} else {
@@ -41,14 +40,14 @@ public class TexManager : MonoBehaviour
 			}
 
 			// Marked played even when the clip was missing, so a missing clip is reported only
-			// once. Throws if the enum value is past the clip array.
+			// once.
 			hasPlayed [(int)soundType] = true;
 		}
 	}
 
 	void Awake() {
 		Instance = this;
-		hasPlayed = new bool[audioClips.Length];
+		hasPlayed = new bool[System.Enum.GetValues(typeof(TexType)).Length];
 	}
 
 	AudioClip GetClip(string name) {

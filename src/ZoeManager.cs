@@ -38,15 +38,14 @@ public class ZoeManager : MonoBehaviour
 				audio.Play ();
 			}
 
-			// Marked played even if the clip lookup failed; throws if the enum value is past the
-			// clip array.
+			// Marked played even if the clip lookup failed.
 			hasPlayed [(int)soundType] = true;
 		}
 	}
 
 	void Awake() {
 		Instance = this;
-		hasPlayed = new bool[audioClips.Length];
+		hasPlayed = new bool[System.Enum.GetValues(typeof(ZoeType)).Length];
 	}
 
 	AudioClip GetClip(string name) {

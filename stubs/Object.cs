@@ -33,6 +33,9 @@ namespace UnityEngine
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy(Object obj) { Host.destroying.Add(obj); }
 
+		/// <summary>Takes effect at the end of the frame in which t seconds have passed.</summary>
+		public static void Destroy(Object obj, float t) { Host.destroyLater.Add((obj, Host.time + t)); }
+
 		public static Object Instantiate(Object original) { return Host.Clone((GameObject)original); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

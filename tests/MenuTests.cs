@@ -141,6 +141,39 @@ public class MenuTests
 		Assert.False(TexManager.Instance.IsPlaying(TexType.tex_broken));
 	}
 
+	static T Voices<T>(string clip) where T : Component
+	{
+		var holder = new GameObject("Voices");
+		holder.SetActive(false);
+		holder.AddComponent<AudioSource>();
+		T voices = holder.AddComponent<T>();
+		typeof(T).GetField("audioClips").SetValue(voices, new[] { new AudioClip(clip, 2) });
+		holder.SetActive(true);
+		return voices;
+	}
+
+	[Fact]
+	public void PlayedLinesAndSoundsAreRecordedPastTheAssignedClips()
+	{
+		Start("wait 0.1");
+		var tex = Voices<TexManager>("tex_lost_5");
+		var zoe = Voices<ZoeManager>("pa_emergency_disc");
+		string output = Do(() =>
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				tex.Play(TexType.tex_lost_5);
+				zoe.Play(ZoeType.pa_emergency_disc);
+			}
+		});
+		Assert.Equal("0.10 play tex_lost_5\n0.10 play pa_emergency_disc\n", output);
+		Assert.True(tex.HasPlayed(TexType.tex_lost_5) && zoe.HasPlayed(ZoeType.pa_emergency_disc));
+
+		Assert.False(GameSoundManager.Instance.HasPlayed(GameSoundType.glass_shatter));
+		Do(() => GameSoundManager.Instance.Play(GameSoundType.glass_shatter));
+		Assert.True(GameSoundManager.Instance.HasPlayed(GameSoundType.glass_shatter));
+	}
+
 	[Fact]
 	public void ScreenFaderFadesInAndOut()
 	{

@@ -211,6 +211,7 @@ public class PlayTests
 		Assert.Null(GameObject.Find("roomLightNormal"));
 		More("wait 1");
 		Assert.True(shard.position.y < before.y - 3 && shard.position.z < before.z - 2);
+		Assert.Equal(new Vector3(0, 3, 0), SmashGlass.Instance.transform.position);
 		Assert.Empty(Do(() => SmashGlass.Instance.Break()));
 	}
 }
