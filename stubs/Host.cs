@@ -17,8 +17,7 @@ namespace UnityEngine
 		const double FrameTime = 1.0 / 60, FixedTime = 0.02;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-		internal static readonly List<Object> destroying = new List<Object>();
-		internal static readonly List<(Object obj, double due)> destroyLater = new List<(Object, double)>();
+		internal static readonly List<(Object obj, double due)> destroying = new List<(Object, double)>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
@@ -89,10 +88,8 @@ namespace UnityEngine
 				if (coroutines.Contains(c) && !Step(c)) coroutines.Remove(c);
 			Each("LateUpdate");
 			Each("OnGUI");
-			destroying.AddRange(destroyLater.Where(d => d.due <= time + 1e-9).Select(d => d.obj));
-			destroyLater.RemoveAll(d => d.due <= time + 1e-9);
-			foreach (Object o in destroying.ToList()) DestroyNow(o);
-			destroying.Clear();
+			foreach (var d in destroying.Where(d => d.due <= time + 1e-9).ToList()) DestroyNow(d.obj);
+			destroying.RemoveAll(d => d.due <= time + 1e-9);
 			behaviours.RemoveAll(b => b.destroyed);
 			coroutines.RemoveAll(c => c.owner.destroyed);
 			invokes.RemoveAll(i => i.owner.destroyed);
@@ -111,7 +108,6 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			destroying.Clear();
-			destroyLater.Clear();
 			level = name;
 			levelToLoad = null;
 			// Every Awake waits until the whole level is built and its fields set.

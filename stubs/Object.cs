@@ -30,11 +30,8 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object other && this == other; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		/// <summary>Takes effect at the end of the frame.</summary>
-		public static void Destroy(Object obj) { Host.destroying.Add(obj); }
-
 		/// <summary>Takes effect at the end of the frame in which t seconds have passed.</summary>
-		public static void Destroy(Object obj, float t) { Host.destroyLater.Add((obj, Host.time + t)); }
+		public static void Destroy(Object obj, float t = 0) { Host.destroying.Add((obj, Host.time + t)); }
 
 		public static Object Instantiate(Object original) { return Host.Clone((GameObject)original); }
 
