@@ -18,7 +18,7 @@ public class CameraController : MonoBehaviour {
 	/// <summary>
 	/// Field of view used in free look, in degrees.
 	/// </summary>
-	float _freeLookPOV = 60.0f;
+	float _freeLookFOV = 60.0f;
 	
 	KeyCode _toggleFreeLook = KeyCode.Space;
 	
@@ -91,7 +91,7 @@ public class CameraController : MonoBehaviour {
 		// Free look starts from identity rotation, not the game rotation, while rotationY carries
 		// over from the previous free look.
 		transform.rotation = Quaternion.identity;
-		camera.fieldOfView = _freeLookPOV;
+		camera.fieldOfView = _freeLookFOV;
 		GameSoundManager.Instance.Play(GameSoundType.chair_stand);
 	}
 	

@@ -8,7 +8,7 @@ public class FS_HowToPlay : FiniteState
 {
 	Grabber assets;
 	bool _menuOpen;
-	GameObject btn_ok;
+	GameObject btn_roger;
 	GameObject img_reticule;
 
 	public override void Enter ()
@@ -18,8 +18,7 @@ public class FS_HowToPlay : FiniteState
 
 		assets = AssetManager.Instance.GetAssetGrabberForCurrentState ();
 
-		// The asset is named btn_roger but stored as btn_ok.
-		btn_ok = assets.Get ("btn_roger");
+		btn_roger = assets.Get ("btn_roger");
 		img_reticule = assets.Get ("img_reticule");
 
 		_menuOpen = true;
@@ -33,7 +32,7 @@ public class FS_HowToPlay : FiniteState
 	public override IEnumerator Process ()
 	{
 
-		if (CursorManager.Instance.IsHighlighted (btn_ok))
+		if (CursorManager.Instance.IsHighlighted (btn_roger))
 		{
 			img_reticule.SetActive (true);
 			

@@ -37,11 +37,11 @@ public class FS_Results : FiniteState
 				case 1:
 
 					assets.Get ("txt_count").SetActive (true);
-					GameObject textMesh = assets.Get ("txt_count");
-					string txt = textMesh.GetComponent<TextMesh> ().text;
+					GameObject txt_count = assets.Get ("txt_count");
+					string txt = txt_count.GetComponent<TextMesh> ().text;
 					// Replaces the (NUMBER) placeholder in the scene text with the kill count. It
 					// runs once, because stage only passes 1 one time.
-					textMesh.GetComponent<TextMesh> ().text = txt.Replace ("(NUMBER)", AppManager.Instance.RocketsDestroyed.ToString() );
+					txt_count.GetComponent<TextMesh> ().text = txt.Replace ("(NUMBER)", AppManager.Instance.RocketsDestroyed.ToString() );
 					_countdown = _delay;
 
 					break;
