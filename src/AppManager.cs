@@ -22,7 +22,7 @@ public class AppManager : MonoBehaviour
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Default"), LayerMask.NameToLayer("2D"));
 		// Five launchers with IDs 1 to 5; DisableLauncher maps id to index id - 1.
 		_activeLaunchers = new bool[5];
-		for (int ii = 0; ii < 5; ++ii)
+		for (int ii = 0; ii < _activeLaunchers.Length; ++ii)
 		{
 			_activeLaunchers[ii] = true;
 		}
