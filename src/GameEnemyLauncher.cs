@@ -38,11 +38,11 @@ public class GameEnemyLauncher : MonoBehaviour
 					launchPointID = Random.Range(0, FalconLaunchPoints.Length);
 				}
 
-				GameObject go1 = (GameObject)Instantiate(GameRocketObject, FalconLaunchPoints[launchPointID].transform.position, GameRocketObject.transform.rotation);
-				go1.GetComponent<GameRocket>().LaunchModeFalcon();
+				GameObject falcon = (GameObject)Instantiate(GameRocketObject, FalconLaunchPoints[launchPointID].transform.position, GameRocketObject.transform.rotation);
+				falcon.GetComponent<GameRocket>().LaunchModeFalcon();
 
-				GameObject go1s = (GameObject)Instantiate(StageBombObject, FalconLaunchPoints[launchPointID].transform.position, StageBombObject.transform.rotation);
-				go1.GetComponent<GameRocket>().SetStageRocket(go1s);
+				GameObject falconBomb = (GameObject)Instantiate(StageBombObject, FalconLaunchPoints[launchPointID].transform.position, StageBombObject.transform.rotation);
+				falcon.GetComponent<GameRocket>().SetStageRocket(falconBomb);
 
 				_prevFalconID = launchPointID;
 				break;
@@ -55,11 +55,11 @@ public class GameEnemyLauncher : MonoBehaviour
 					launchPointID = Random.Range(0, SeagullLaunchPoints.Length);
 				}
 
-				GameObject go2 = (GameObject)Instantiate(GameRocketObject, SeagullLaunchPoints[launchPointID].transform.position, GameRocketObject.transform.rotation);
-				go2.GetComponent<GameRocket>().LaunchModeSeagull();
+				GameObject seagull = (GameObject)Instantiate(GameRocketObject, SeagullLaunchPoints[launchPointID].transform.position, GameRocketObject.transform.rotation);
+				seagull.GetComponent<GameRocket>().LaunchModeSeagull();
 
-				GameObject go2s = (GameObject)Instantiate(StageBombObject, SeagullLaunchPoints[launchPointID].transform.position, StageBombObject.transform.rotation);
-				go2.GetComponent<GameRocket>().SetStageRocket(go2s);
+				GameObject seagullBomb = (GameObject)Instantiate(StageBombObject, SeagullLaunchPoints[launchPointID].transform.position, StageBombObject.transform.rotation);
+				seagull.GetComponent<GameRocket>().SetStageRocket(seagullBomb);
 
 				_prevSeagullID = launchPointID;
 				break;
@@ -68,15 +68,15 @@ public class GameEnemyLauncher : MonoBehaviour
 
 				// Shiva always uses index 2 of both arrays, so each array needs at least three
 				// points.
-				GameObject goS1 = (GameObject)Instantiate(GameRocketObject, FalconLaunchPoints[2].transform.position, GameRocketObject.transform.rotation);
-				goS1.GetComponent<GameRocket>().LaunchModeShiva();
+				GameObject shiva = (GameObject)Instantiate(GameRocketObject, FalconLaunchPoints[2].transform.position, GameRocketObject.transform.rotation);
+				shiva.GetComponent<GameRocket>().LaunchModeShiva();
 
-				GameObject goS2 = (GameObject)Instantiate(StageBombObject, SeagullLaunchPoints[2].transform.position, StageBombObject.transform.rotation);
+				GameObject shivaBomb = (GameObject)Instantiate(StageBombObject, SeagullLaunchPoints[2].transform.position, StageBombObject.transform.rotation);
 				// Pushed back 30 units and tripled in scale, matching the tripled Shiva rocket.
-				goS2.transform.Translate(Vector3.back * 30);
-				goS2.transform.localScale *= 3;
-				goS1.GetComponent<GameRocket>().SetStageRocket(goS2);
-				goS2.BroadcastMessage("IsShivaDestroyerOfWorlds");
+				shivaBomb.transform.Translate(Vector3.back * 30);
+				shivaBomb.transform.localScale *= 3;
+				shiva.GetComponent<GameRocket>().SetStageRocket(shivaBomb);
+				shivaBomb.BroadcastMessage("IsShivaDestroyerOfWorlds");
 				break;
 		}
 	}

@@ -21,26 +21,26 @@ public class GameExplosion : MonoBehaviour
 	{
 		// The hit test runs once in Start, so the later shrinking never widens or narrows what
 		// gets destroyed.
-		GameObject[] list = GameObject.FindGameObjectsWithTag("Enemy");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-		for (int ii = list.Length - 1; ii >= 0; --ii)
+		for (int ii = enemies.Length - 1; ii >= 0; --ii)
 		{
-			if (Vector3.Distance(transform.position, list[ii].transform.position) <= _destroyDistance)
+			if (Vector3.Distance(transform.position, enemies[ii].transform.position) <= _destroyDistance)
 			{
 				// Counted before Hit is sent, so every enemy in range scores even if it has no
 				// receiver.
 				AppManager.Instance.RocketsDestroyed++;
-				list[ii].BroadcastMessage("Hit", SendMessageOptions.DontRequireReceiver);
+				enemies[ii].BroadcastMessage("Hit", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
-		GameObject[] list2 = GameObject.FindGameObjectsWithTag("Launcher");
+		GameObject[] launchers = GameObject.FindGameObjectsWithTag("Launcher");
 
-		for (int ii = list2.Length - 1; ii >= 0; --ii)
+		for (int ii = launchers.Length - 1; ii >= 0; --ii)
 		{
-			if (Vector3.Distance(transform.position, list2[ii].transform.position) <= _destroyDistance)
+			if (Vector3.Distance(transform.position, launchers[ii].transform.position) <= _destroyDistance)
 			{
-				list2[ii].BroadcastMessage("Hit", SendMessageOptions.DontRequireReceiver);
+				launchers[ii].BroadcastMessage("Hit", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

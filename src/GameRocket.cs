@@ -252,13 +252,13 @@ public class GameRocket : MonoBehaviour
 
 			if (_isDefender)
 			{
-				GameObject nt = (GameObject)Instantiate(WhiteRocketTrail, transform.position, WhiteRocketTrail.transform.rotation);
-				nt.transform.parent = _trailContainer.transform;
+				GameObject trail = (GameObject)Instantiate(WhiteRocketTrail, transform.position, WhiteRocketTrail.transform.rotation);
+				trail.transform.parent = _trailContainer.transform;
 			}
 			else
 			{
-				GameObject nt = (GameObject)Instantiate(RedRocketTrail, transform.position, RedRocketTrail.transform.rotation);
-				nt.transform.parent = _trailContainer.transform;
+				GameObject trail = (GameObject)Instantiate(RedRocketTrail, transform.position, RedRocketTrail.transform.rotation);
+				trail.transform.parent = _trailContainer.transform;
 			}
 		}
 	}

@@ -31,10 +31,10 @@ public class GameRocketLauncher : MonoBehaviour
 
 	public void Launch()
 	{
-		GameObject go = (GameObject)Instantiate(GameRocketObject, transform.position, GameRocketObject.transform.rotation);
-		GameObject ss = stageRocketLauncher.LaunchRocket();
-		go.GetComponent<GameRocket>().SetStageRocket(ss);
-		go.GetComponent<GameRocket>().LaunchModeDefender();
+		GameObject rocket = (GameObject)Instantiate(GameRocketObject, transform.position, GameRocketObject.transform.rotation);
+		GameObject stageRocket = stageRocketLauncher.LaunchRocket();
+		rocket.GetComponent<GameRocket>().SetStageRocket(stageRocket);
+		rocket.GetComponent<GameRocket>().LaunchModeDefender();
 		_state = LauncherState.Recharging;
 		_countdown = _rechargeDuration;
 	}
